@@ -27,7 +27,7 @@ using Toolbar = Android.Support.V7.Widget.Toolbar;
 
 namespace MoneyInOut
 {
-    [Activity(Label = "@string/app_name", Theme = "@style/MyTheme.Base", MainLauncher = false, Icon = "@mipmap/ic_launcher")]
+    [Activity(Label = "@string/app_name", Theme = "@style/MyTheme.Base", MainLauncher = true, Icon = "@mipmap/ic_launcher")]
     public class MainActivity : AppCompatActivity
     {
 
@@ -391,6 +391,7 @@ namespace MoneyInOut
                 alertDialogBuilder.SetPositiveButton("Ok", (sender, e) =>
                 {
                     SaveTitle(eventID);
+                    RefreshDataGrid();
                 });
                 alertDialogBuilder.SetNegativeButton("Archive", (sender, e) =>
                 {
@@ -550,7 +551,7 @@ namespace MoneyInOut
         private void SaveTitleAddDetails(int eventID)
         {
 
-            if (eventID <= 0)
+            if (eventID <= 0 && !string.IsNullOrEmpty(userInput.Text))
             {
 
                 SaveTitle(eventID);
