@@ -194,7 +194,7 @@ namespace Android.Widget {
         internal void PerformClick() => Click?.Invoke(this, EventArgs.Empty);
     }
 
-    public enum ToastLength { Short = 0, Long = 1 }
+    public enum ToastLength { Short = 0 }
 
     public class Toast {
         private string _text;

@@ -13,7 +13,7 @@ using Android.Views;
 using Syncfusion.Data;
 
 namespace Syncfusion.Data {
-    public enum SummaryType { CountAggregate, DoubleAggregate, LongAggregate }
+    public enum SummaryType { LongAggregate }
 
     public interface IValueConverter {
         object Convert(object value, Type targetType, object parameter, CultureInfo culture);
@@ -27,7 +27,7 @@ namespace Syncfusion.Data {
 }
 
 namespace Syncfusion.SfDataGrid {
-    public enum ColumnSizer { None, Star, Auto }
+    public enum ColumnSizer { Star, Auto }
 
     public enum LineBreakMode { NoWrap, WordWrap }
 
