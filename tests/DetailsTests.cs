@@ -1,7 +1,5 @@
-using System.Collections.Generic;
 using System.Linq;
 using Android;
-using MiniExcelLibs;
 using MoneyInOut;
 using Xunit;
 
@@ -82,7 +80,7 @@ public class DetailsTests : PhoneTest {
         Assert.Contains(Groceries, screen);
         Assert.Contains("snackbar: Spreadsheet Created [Open]", screen);
         var file = Exported("MIO-Details-*.xlsx");
-        var rows = MiniExcel.Query(file, useHeaderRow: true).Cast<IDictionary<string, object>>().ToList();
+        var rows = SpreadsheetRows(file);
         Assert.Equal(new[] { "Date", "Description", "Money $" }, rows[0].Keys);
         Assert.Equal(new object[] { "Refund", 20.0 }, rows[2].Values.Skip(1));
         Assert.Equal(3, rows.Count);

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Android;
-using MiniExcelLibs;
 using MoneyInOut;
 using Xunit;
 
@@ -94,7 +93,7 @@ public class MainScreenTests : PhoneTest {
         Assert.Contains(Rows("Title | Sum $", "Groceries | 16.30"), screen);
         Assert.Contains("snackbar: Spreadsheet Created [Open]", screen);
         var file = Exported("MIO-Titles-*.xlsx");
-        var rows = MiniExcel.Query(file, useHeaderRow: true).Cast<System.Collections.Generic.IDictionary<string, object>>().ToList();
+        var rows = SpreadsheetRows(file);
         Assert.Equal(new object[] { "Groceries", 16.3 }, rows[0].Values);
         Assert.Equal(new[] { "Title", "Sum $" }, rows[0].Keys);
         Assert.Equal(3, rows.Count);

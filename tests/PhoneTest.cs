@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using Android;
+using MiniExcelLibs;
 using MoneyInOut;
 using UglyToad.PdfPig;
 using Xunit;
@@ -53,5 +55,9 @@ public abstract class PhoneTest {
         using (var document = PdfDocument.Open(path)) {
             return string.Join(" ", document.GetPages().SelectMany(p => p.GetWords()).Select(w => w.Text));
         }
+    }
+
+    protected static List<IDictionary<string, object>> SpreadsheetRows(string path) {
+        return MiniExcel.Query(path, useHeaderRow: true).Cast<IDictionary<string, object>>().ToList();
     }
 }
