@@ -99,7 +99,7 @@ namespace Android {
             var top = Top;
             top.OnPrepareOptionsMenu(top.OptionsMenu);
             var item = id == "home"
-                ? ((top as AppCompatActivity)?.SupportActionBar?.HomeAsUp == true ? new MenuItem(Android.Resource.Id.Home, id) : null)
+                ? (HasUpArrow(top) ? new MenuItem(Android.Resource.Id.Home, id) : null)
                 : top.OptionsMenu.Items.FirstOrDefault(i => i.Name == id && i.Visible && i.Enabled);
             top.OnOptionsItemSelected(item ?? throw new InvalidOperationException("no menu item " + id + " to choose"));
         }
@@ -112,7 +112,7 @@ namespace Android {
                 }
                 Dialog = null;
                 button.Handler?.Invoke(null, EventArgs.Empty);
-            } else if (Note != null && Note.ActionText == label && Shown(Note)) {
+            } else if (NoteShown() && Note.ActionText == label) {
                 var note = Note;
                 Note = null;
                 note.Action(note.View);
@@ -121,8 +121,13 @@ namespace Android {
             }
         }
 
-        private static bool Shown(Snackbar note) {
-            return note.View == null || note.View.Context == Top;
+        // A snackbar shows on its own screen only; a toast (no view) on any.
+        private static bool NoteShown() {
+            return Note != null && (Note.View == null || Note.View.Context == Top);
+        }
+
+        private static bool HasUpArrow(Activity activity) {
+            return (activity as AppCompatActivity)?.SupportActionBar?.HomeAsUp == true;
         }
 
         public static string Screen() {
@@ -133,7 +138,7 @@ namespace Android {
             top.OnPrepareOptionsMenu(top.OptionsMenu);
             var screen = new StringBuilder($"== {top.Title} ==\n");
             screen.Append("menu: " + string.Join(" ", top.OptionsMenu.Items.Where(i => i.Visible).Select(i => i.Enabled ? i.Name : "(" + i.Name + ")")));
-            if ((top as AppCompatActivity)?.SupportActionBar?.HomeAsUp == true) {
+            if (HasUpArrow(top)) {
                 screen.Append(" home");
             }
             screen.Append('\n');
@@ -153,7 +158,7 @@ namespace Android {
                 }
                 screen.Append("  buttons: " + string.Join(" | ", Dialog.Buttons.Select(b => b.Text)) + "\n");
             }
-            if (Note != null && Shown(Note)) {
+            if (NoteShown()) {
                 screen.Append($"{(Note.View == null ? "toast" : "snackbar")}: {Note.Text}{(Note.ActionText == null ? "" : " [" + Note.ActionText + "]")}\n");
             }
             foreach (var intent in Intents) {
