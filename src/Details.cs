@@ -80,6 +80,7 @@ namespace MoneyInOut {
             ApplyColumns();
             dataGrid.AllowSorting = true;
             dataGrid.AllowTriStateSorting = true;
+            dataGrid.GroupColumnDescriptions.Clear();
             ApplyGroupingAll();
 
             if (_eventId >= 1) {
@@ -143,7 +144,7 @@ namespace MoneyInOut {
                     Name = "moneySum",
                     MappingName = "Money",
                     Format = "{Sum:" + Helpers.Settings.CurrencySymbol + "#,##0.00;(" + Helpers.Settings.CurrencySymbol + "#,##0.00)}",
-                    SummaryType = SummaryType.LongAggregate
+                    SummaryType = SummaryType.DoubleAggregate
                 }
             );
             gridSummaryRow.SummaryColumns.Add(
@@ -168,7 +169,7 @@ namespace MoneyInOut {
                     Name = "moneySum",
                     MappingName = "Money",
                     Format = "{Sum:" + Helpers.Settings.CurrencySymbol + "#,##0.00;(" + Helpers.Settings.CurrencySymbol + "#,##0.00)}",
-                    SummaryType = SummaryType.LongAggregate
+                    SummaryType = SummaryType.DoubleAggregate
                 }
             );
             gridSummaryRow.SummaryColumns.Add(
@@ -327,8 +328,9 @@ namespace MoneyInOut {
                     await outs.FlushAsync();
                     outs.Close();
                 }
-            } catch (System.Exception) {
-                //ignore
+            } catch (System.Exception ex) {
+                Snackbar.Make(_firstDetailsLayout, "PDF not created: " + ex.Message, Snackbar.LengthLong).Show();
+                return;
             }
             //Launch the viewer.
             Snackbar.Make(_firstDetailsLayout, string.Format("PDF Created"), Snackbar.LengthLong)
@@ -361,8 +363,10 @@ namespace MoneyInOut {
                     await outs.FlushAsync();
                     outs.Close();
                 }
-            } catch (System.Exception) {
-                //ignore
+            } catch (System.Exception ex) {
+                ApplyColumns();
+                Snackbar.Make(_firstDetailsLayout, "Spreadsheet not created: " + ex.Message, Snackbar.LengthLong).Show();
+                return;
             }
             ApplyColumns();
             Snackbar.Make(_firstDetailsLayout, string.Format("Spreadsheet Created"), Snackbar.LengthLong)

@@ -687,8 +687,10 @@ namespace MoneyInOut
                     await outs.FlushAsync();
                     outs.Close();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Snackbar.Make(_firstMainLayout, "PDF not created: " + ex.Message, Snackbar.LengthLong).Show();
+                    return;
                 }
 
 
@@ -768,8 +770,11 @@ namespace MoneyInOut
                 outs.Close();
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ApplyColumns();
+                Snackbar.Make(_firstMainLayout, "Spreadsheet not created: " + ex.Message, Snackbar.LengthLong).Show();
+                return;
             }
 
             ApplyColumns();

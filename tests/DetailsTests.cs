@@ -71,6 +71,8 @@ public class DetailsTests : PhoneTest {
         Assert.Equal("Date Description Money $ 01/12/26 Bread (2.50) 01/12/26 Milk (1.20) 02/12/26 Refund 20.00", PdfText(file));
         Run("press Open");
         Assert.Equal($"android.intent.action.VIEW file://{file} application/pdf", Phone.Intents.Single().ToString());
+        BlockExports();
+        Assert.Contains("snackbar: PDF not created: ", Run("menu mnExportPdf"));
     }
 
     [Fact]
@@ -86,6 +88,9 @@ public class DetailsTests : PhoneTest {
         Assert.Equal(3, rows.Count);
         Run("press Open");
         Assert.EndsWith(".xlsx application/vnd.ms-excel", Phone.Intents.Single().ToString());
+        BlockExports();
+        screen = Run("menu mnExportExcel");
+        Assert.Contains(Groceries + "snackbar: Spreadsheet not created: ", screen);
     }
 
     [Fact]

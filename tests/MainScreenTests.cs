@@ -84,6 +84,8 @@ public class MainScreenTests : PhoneTest {
         Assert.Equal("Title Sum $ Groceries 16.30 Salary 1,200.00 Car 0.00", PdfText(file));
         Run("press Open");
         Assert.Equal($"android.intent.action.VIEW file://{file} application/pdf", Phone.Intents.Single().ToString());
+        BlockExports();
+        Assert.Contains("snackbar: PDF not created: ", Run("menu pdfExport"));
     }
 
     [Fact]
@@ -99,6 +101,10 @@ public class MainScreenTests : PhoneTest {
         Assert.Equal(3, rows.Count);
         Run("press Open");
         Assert.Equal($"android.intent.action.VIEW file://{file} application/vnd.ms-excel", Phone.Intents.Single().ToString());
+        BlockExports();
+        screen = Run("menu excelExport");
+        Assert.Contains(Rows("Title | Sum $", "Groceries | 16.30"), screen);
+        Assert.Contains("snackbar: Spreadsheet not created: ", screen);
     }
 
     [Fact]

@@ -51,6 +51,13 @@ public abstract class PhoneTest {
         return Directory.GetFiles(Path.Combine(Environment.GetEnvironmentVariable("HOME"), "sdcard", "MoneyInOut"), pattern).Single();
     }
 
+    // A file in the export folder's place: writing an export fails.
+    protected static void BlockExports() {
+        var folder = Path.GetDirectoryName(Exported("*"));
+        Directory.Delete(folder, true);
+        File.WriteAllText(folder, "");
+    }
+
     protected static string PdfText(string path) {
         using (var document = PdfDocument.Open(path)) {
             return string.Join(" ", document.GetPages().SelectMany(p => p.GetWords()).Select(w => w.Text));

@@ -157,7 +157,14 @@ namespace Java.IO {
 
         public string AbsolutePath { get; }
 
-        public bool Mkdir() => Directory.CreateDirectory(AbsolutePath).Exists;
+        // As Java's: false, not an exception, when the folder can't be made.
+        public bool Mkdir() {
+            try {
+                return Directory.CreateDirectory(AbsolutePath).Exists;
+            } catch (IOException) {
+                return false;
+            }
+        }
 
         public bool CanRead() => System.IO.File.Exists(AbsolutePath) || Directory.Exists(AbsolutePath);
     }

@@ -13,7 +13,7 @@ using Android.Views;
 using Syncfusion.Data;
 
 namespace Syncfusion.Data {
-    public enum SummaryType { LongAggregate }
+    public enum SummaryType { LongAggregate, DoubleAggregate }
 
     public interface IValueConverter {
         object Convert(object value, Type targetType, object parameter, CultureInfo culture);
@@ -112,16 +112,21 @@ namespace Syncfusion.SfDataGrid {
                 records = _descending ? records.OrderByDescending(r => Value(r, _sortedBy)) : records.OrderBy(r => Value(r, _sortedBy));
             }
             var rows = new List<object> { null };
-            var grouping = GroupColumnDescriptions.FirstOrDefault();
-            if (grouping == null) {
+            AddGroups(rows, records, 0);
+            return rows;
+        }
+
+        // Each group description groups the records of the one before it.
+        private void AddGroups(List<object> rows, IEnumerable<object> records, int level) {
+            if (level == GroupColumnDescriptions.Count) {
                 rows.AddRange(records);
-                return rows;
+                return;
             }
+            var grouping = GroupColumnDescriptions[level];
             foreach (var group in records.GroupBy(r => grouping.Converter?.Convert(r, typeof(object), null, CultureInfo.CurrentCulture) ?? Value(r, grouping.ColumnName))) {
                 rows.Add(group);
-                rows.AddRange(group);
+                AddGroups(rows, group, level + 1);
             }
-            return rows;
         }
 
         internal IEnumerable<object> Records() => Rows().Skip(1).Where(r => !(r is IGrouping<object, object>));
@@ -152,6 +157,7 @@ namespace Syncfusion.SfDataGrid {
                 var format = Regex.Match(column.Format, @"^\{(\w+)(?::(.*))?\}$");
                 double summary = format.Groups[1].Value switch {
                     "Count" => group.Count(),
+                    "Sum" when column.SummaryType == SummaryType.LongAggregate => group.Sum(r => Convert.ToInt64(Value(r, column.MappingName))),
                     "Sum" => group.Sum(r => Convert.ToDouble(Value(r, column.MappingName))),
                     _ => throw new NotSupportedException(column.Format)
                 };
