@@ -47,15 +47,16 @@ public abstract class PhoneTest {
         Phone.Start(typeof(MainActivity).Assembly);
     }
 
+    private static string ExportFolder => Path.Combine(Environment.GetEnvironmentVariable("HOME"), "sdcard", "MoneyInOut");
+
     protected static string Exported(string pattern) {
-        return Directory.GetFiles(Path.Combine(Environment.GetEnvironmentVariable("HOME"), "sdcard", "MoneyInOut"), pattern).Single();
+        return Directory.GetFiles(ExportFolder, pattern).Single();
     }
 
     // A file in the export folder's place: writing an export fails.
     protected static void BlockExports() {
-        var folder = Path.GetDirectoryName(Exported("*"));
-        Directory.Delete(folder, true);
-        File.WriteAllText(folder, "");
+        Directory.Delete(ExportFolder, true);
+        File.WriteAllText(ExportFolder, "");
     }
 
     protected static string PdfText(string path) {
