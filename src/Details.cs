@@ -333,7 +333,7 @@ namespace MoneyInOut {
                 return;
             }
             //Launch the viewer.
-            Snackbar.Make(_firstDetailsLayout, string.Format("PDF Created"), Snackbar.LengthLong)
+            Snackbar.Make(_firstDetailsLayout, "PDF Created", Snackbar.LengthLong)
                 .SetAction("Open", action => {
                     OpenPDF();
                 }).Show();
@@ -369,7 +369,7 @@ namespace MoneyInOut {
                 return;
             }
             ApplyColumns();
-            Snackbar.Make(_firstDetailsLayout, string.Format("Spreadsheet Created"), Snackbar.LengthLong)
+            Snackbar.Make(_firstDetailsLayout, "Spreadsheet Created", Snackbar.LengthLong)
                 .SetAction("Open", action => {
                     OpenExcel();
                 }).Show();

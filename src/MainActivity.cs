@@ -702,7 +702,7 @@ namespace MoneyInOut
                 // On Complete
                 Snackbar.Make(
                _firstMainLayout,
-              string.Format("PDF Created", new object[0]),
+              "PDF Created",
               Snackbar.LengthLong)
 
               .SetAction("Open", action =>
@@ -786,7 +786,7 @@ namespace MoneyInOut
 
             Snackbar.Make(
                 _firstMainLayout,
-               string.Format("Spreadsheet Created", new object[0]),
+               "Spreadsheet Created",
                Snackbar.LengthLong)
 
                .SetAction("Open", action =>
