@@ -73,7 +73,7 @@ namespace MoneyInOut
 
             dataGrid.GridLongPressed += DataGrid_GridLongPressed;
 
-            LinearLayout.LayoutParams dataGridContentLayoutParams = new LinearLayout.LayoutParams(-2, -2);
+            LinearLayout.LayoutParams dataGridContentLayoutParams = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             dataGridContentLayoutParams.Weight = 2;
 
             dataGridContent.AddView(dataGrid, dataGridContentLayoutParams);
@@ -84,7 +84,7 @@ namespace MoneyInOut
             TableLayout adsTableLayout = new TableLayout(this.BaseContext);
             TableRow adsTableRow = new TableRow(this.BaseContext);
             TableRow footerText = new TableRow(this.BaseContext);
-            TableLayout.LayoutParams adsTableLayoutParams = new TableLayout.LayoutParams(-2, -1);
+            TableLayout.LayoutParams adsTableLayoutParams = new TableLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.MatchParent);
             adsTableLayoutParams.Weight = 1;
             adsTableLayoutParams.Height = 90;
 
@@ -101,14 +101,14 @@ namespace MoneyInOut
             requestBuilder.AddTestDevice("YOUR_TEST_DEVICE_ID");
 
             //---Ad row---
-            TableRow.LayoutParams adscontentLayoutParams = new TableRow.LayoutParams(-2, -1);
+            TableRow.LayoutParams adscontentLayoutParams = new TableRow.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.MatchParent);
             adscontentLayoutParams.Weight = 3;
             adscontentLayoutParams.Gravity = GravityFlags.CenterHorizontal;
             adscontentLayoutParams.Span = 3;
             adscontentLayoutParams.Height = 90;
 
 
-            TableRow.LayoutParams adstextViewLayoutParams = new TableRow.LayoutParams(-2, -1);
+            TableRow.LayoutParams adstextViewLayoutParams = new TableRow.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.MatchParent);
             adstextViewLayoutParams.Weight = 2;
 
 
@@ -357,8 +357,8 @@ namespace MoneyInOut
 
             TableLayout layout = new TableLayout(this);
             TableRow row = new TableRow(this);
-            TableLayout.LayoutParams tableParams = new TableLayout.LayoutParams(-1, -2);
-            TableRow.LayoutParams rowParams = new TableRow.LayoutParams(-1, -2);
+            TableLayout.LayoutParams tableParams = new TableLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
+            TableRow.LayoutParams rowParams = new TableRow.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
 
             rowParams.SetMargins(20, 0, 20, 0);
             rowParams.Weight = 1;

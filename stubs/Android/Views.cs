@@ -35,6 +35,9 @@ namespace Android.Views {
         internal override IEnumerable<View> Tree() => base.Tree().Concat(_children.SelectMany(c => c.Tree()));
 
         public class LayoutParams {
+            public const int MatchParent = -1;
+            public const int WrapContent = -2;
+
             public LayoutParams(int width, int height) {
                 Width = width;
                 Height = height;
