@@ -105,14 +105,14 @@ namespace MoneyInOut {
             dataGrid.Columns.Clear();
             colEventTblID = new GridTextColumn() { MappingName = "EventTblID", AllowSorting = false, Width = 0 };
             var colDate = new GridTextColumn() { Width = 90, MappingName = "Date", HeaderText = "Date", Format = "dd/MM/yy" };
-            var colStatus = new GridTextColumn() { MappingName = "Description", AllowSorting = false, LineBreakMode = LineBreakMode.WordWrap, TextAlignment = Android.Views.GravityFlags.CenterVertical | Android.Views.GravityFlags.Start };
+            var colDescription = new GridTextColumn() { MappingName = "Description", AllowSorting = false, LineBreakMode = LineBreakMode.WordWrap, TextAlignment = Android.Views.GravityFlags.CenterVertical | Android.Views.GravityFlags.Start };
             var colMoney = new GridTextColumn() { Width = 131, MappingName = "Money", HeaderText = "Money " + Helpers.Settings.CurrencySymbol, Format = "#,##0.00;(#,##0.00)", AllowSorting = true, TextAlignment = Android.Views.GravityFlags.Right | Android.Views.GravityFlags.CenterVertical };
 
             viewModel = new RepActivitiesRepository(_eventId);
             dataGrid.ItemsSource = viewModel.Activities;
             dataGrid.Columns.Add(colEventTblID);
             dataGrid.Columns.Add(colDate);
-            dataGrid.Columns.Add(colStatus);
+            dataGrid.Columns.Add(colDescription);
             dataGrid.Columns.Add(colMoney);
             dataGrid.GroupColumnDescriptions.Clear();
             ApplyGroupingAll();
@@ -226,12 +226,12 @@ namespace MoneyInOut {
         }
 
         public override bool OnPrepareOptionsMenu(IMenu menu) {
-            IMenuItem mnNewBudget = menu.FindItem(Resource.Id.mnNewDetail);
+            IMenuItem mnNewDetail = menu.FindItem(Resource.Id.mnNewDetail);
             if (_archiveViewMode) {
-                mnNewBudget.SetVisible(false);
+                mnNewDetail.SetVisible(false);
             }
             if (!_archiveViewMode) {
-                mnNewBudget.SetVisible(true);
+                mnNewDetail.SetVisible(true);
             }
             return true;
         }
@@ -378,14 +378,14 @@ namespace MoneyInOut {
         private void ApplyExportExcelFormat() {
             dataGrid.Columns.Clear();
             var colDate = new GridTextColumn() { Width = 90, MappingName = "Date", HeaderText = "Date", Format = "dd/MM/yy" };
-            var colStatus = new GridTextColumn() { MappingName = "Description", AllowSorting = false, LineBreakMode = LineBreakMode.WordWrap, TextAlignment = Android.Views.GravityFlags.CenterVertical | Android.Views.GravityFlags.Start };
+            var colDescription = new GridTextColumn() { MappingName = "Description", AllowSorting = false, LineBreakMode = LineBreakMode.WordWrap, TextAlignment = Android.Views.GravityFlags.CenterVertical | Android.Views.GravityFlags.Start };
             var colMoney = new GridTextColumn() { Width = 131, MappingName = "Money", HeaderText = "Money " + Helpers.Settings.CurrencySymbol, Format = "n", AllowSorting = true, TextAlignment = Android.Views.GravityFlags.Right };
             viewModel = new RepActivitiesRepository(_eventId);
             //set the item source
             dataGrid.ItemsSource = viewModel.Activities;
             //no need to export date grouping column, or event grouping
             dataGrid.Columns.Add(colDate);
-            dataGrid.Columns.Add(colStatus);
+            dataGrid.Columns.Add(colDescription);
             dataGrid.Columns.Add(colMoney);
         }
 
@@ -393,8 +393,8 @@ namespace MoneyInOut {
             var file = new Java.IO.File(myDir, pdfFileName);
             if (file.CanRead()) {
                 var intent = new Intent(Intent.ActionView);
-                var file2 = Android.Net.Uri.FromFile(file);
-                intent.SetDataAndType(file2, "application/pdf");
+                var uri = Android.Net.Uri.FromFile(file);
+                intent.SetDataAndType(uri, "application/pdf");
                 intent.SetFlags(ActivityFlags.ClearWhenTaskReset | ActivityFlags.NewTask);
                 try {
                     StartActivity(intent);
@@ -407,8 +407,8 @@ namespace MoneyInOut {
             Java.IO.File file = new Java.IO.File(myDir, excelFileName);
             if (file.CanRead()) {
                 var intent = new Intent(Intent.ActionView);
-                var file2 = Android.Net.Uri.FromFile(file);
-                intent.SetDataAndType(file2, "application/vnd.ms-excel");
+                var uri = Android.Net.Uri.FromFile(file);
+                intent.SetDataAndType(uri, "application/vnd.ms-excel");
                 intent.SetFlags(ActivityFlags.ClearWhenTaskReset | ActivityFlags.NewTask);
                 try {
                     StartActivity(intent);
@@ -424,8 +424,8 @@ namespace MoneyInOut {
         }
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) {
-            ActivityTbl date = value as ActivityTbl;
-            return string.Format("{0:dd/MM/yyyy}", date.Date);
+            ActivityTbl activity = value as ActivityTbl;
+            return string.Format("{0:dd/MM/yyyy}", activity.Date);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) {

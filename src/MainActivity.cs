@@ -482,11 +482,11 @@ namespace MoneyInOut
         // Called each time before the menu is displayed -- sets menu item visibility
         public override bool OnPrepareOptionsMenu(IMenu menu)
         {
-            IMenuItem unarchiveMenuItem;
+            IMenuItem normalListMenuItem;
             IMenuItem archivedMenuItem;
             IMenuItem addTitleItem;
 
-            unarchiveMenuItem = menu.FindItem(Resource.Id.menuNormalList);
+            normalListMenuItem = menu.FindItem(Resource.Id.menuNormalList);
             archivedMenuItem = menu.FindItem(Resource.Id.menuArchivedList);
             addTitleItem = menu.FindItem(Resource.Id.menuAddTitle);
 
@@ -500,7 +500,7 @@ namespace MoneyInOut
                 archivedMenuItem.SetEnabled(false);
 
 
-                unarchiveMenuItem.SetEnabled(true);
+                normalListMenuItem.SetEnabled(true);
             }
 
             if (!archiveViewMode)
@@ -513,7 +513,7 @@ namespace MoneyInOut
                 archivedMenuItem.SetEnabled(true);
 
 
-                unarchiveMenuItem.SetEnabled(false);
+                normalListMenuItem.SetEnabled(false);
             }
 
             return true;
