@@ -137,13 +137,6 @@ namespace MoneyInOut
         {
             dataGrid.Columns.Clear();
 
-            Syncfusion.SfDataGrid.GridTextColumn EventTblIDColunm = new Syncfusion.SfDataGrid.GridTextColumn()
-            {
-                MappingName = "ID",
-                HeaderText = "ID"
-            };
-
-
             Syncfusion.SfDataGrid.GridTextColumn titleColunm = new Syncfusion.SfDataGrid.GridTextColumn()
             {
                 MappingName = "Title",
@@ -282,8 +275,7 @@ namespace MoneyInOut
         {
             if (e.RowColumnindex.RowIndex != GridIndexResolver.GetHeaderIndex(dataGrid))
             {
-                int eventID = 0;
-                eventID = (e.RowData as EventTbl).ID;
+                int eventID = (e.RowData as EventTbl).ID;
                 if (eventID >= 1)
                     AddEditTitle(eventID);
             }
@@ -296,8 +288,7 @@ namespace MoneyInOut
             if (e.RowColumnindex.RowIndex != GridIndexResolver.GetHeaderIndex(dataGrid))
             {
 
-                int eventID = 0;
-                eventID = (e.RowData as EventTbl).ID;
+                int eventID = (e.RowData as EventTbl).ID;
                 if (eventID >= 1)
                     GoToDetails(archiveViewMode, eventID);
 
@@ -344,8 +335,6 @@ namespace MoneyInOut
                 eventTitleString = viewModel.Events.Where(d => d.ID == eventID).Select(d => d.Title).FirstOrDefault();
                 messageString = eventModeLabel + ": " + eventTitleString;
             }
-
-            string eventTitleTitleString = string.Empty;
 
             alertDialogBuilder.SetTitle(eventModeLabel);
             userInput.Text = eventTitleString;
