@@ -357,6 +357,7 @@ namespace MoneyInOut {
             excelFileName = "MIO-Details-" + DateTime.Now.ToFileTime() + ".xlsx";
             //save excel to external storage
             var file = new Java.IO.File(myDir, excelFileName);
+            ApplyColumns();
             try {
                 using (FileOutputStream outs = new FileOutputStream(file)) {
                     await outs.WriteAsync(stream.ToArray());
@@ -364,11 +365,9 @@ namespace MoneyInOut {
                     outs.Close();
                 }
             } catch (System.Exception ex) {
-                ApplyColumns();
                 Snackbar.Make(_firstDetailsLayout, "Spreadsheet not created: " + ex.Message, Snackbar.LengthLong).Show();
                 return;
             }
-            ApplyColumns();
             Snackbar.Make(_firstDetailsLayout, "Spreadsheet Created", Snackbar.LengthLong)
                 .SetAction("Open", action => {
                     OpenExcel();

@@ -745,6 +745,7 @@ namespace MoneyInOut
             //Saving the file
             Java.IO.File file = new Java.IO.File(myDir, excelFileName);
 
+            ApplyColumns();
 
             try
             {
@@ -761,12 +762,9 @@ namespace MoneyInOut
             }
             catch (Exception ex)
             {
-                ApplyColumns();
                 Snackbar.Make(_firstMainLayout, "Spreadsheet not created: " + ex.Message, Snackbar.LengthLong).Show();
                 return;
             }
-
-            ApplyColumns();
 
             #endregion
 
